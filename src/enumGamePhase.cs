@@ -1,0 +1,11 @@
+public enum enumGamePhase {
+	OPENING,
+	READY,
+	START,
+	RUN,
+	HELP,
+	ENDING,
+	ABORT,
+	STOP,
+	ENDED
+}

@@ -1,0 +1,5 @@
+public enum enumGuiType {
+	NONE,
+	HELP,
+	ENDED
+}
