@@ -22,14 +22,14 @@ public class GameScene {
 		// The high digit sits on the left of a panel, the low digit on the right.
 		theMaster.itsGameDigitsH = Digits(-0.25f);
 		theMaster.itsGameDigitsL = Digits(0.25f);
-		var theProgressObject = NewShown("ProgressCounter", true).gameObject;
+		var theProgressObject = NewRenderer("ProgressCounter", true).gameObject;
 		theProgressObject.AddComponent<UvOffset>();
 		theMaster.itsProgressCounter = theProgressObject.AddComponent<ProgressCounterController>();
 		theMaster.itsGameCounter = Counter("GameCounter");
 		theMaster.itsGameHighScore = Counter("GameHighScore");
-		theMaster.itsGuide1 = NewShown("Guide1", false);
-		theMaster.itsGuide2 = NewShown("Guide2", false);
-		theGuiDisplay.itsBackdrop = NewShown("Backdrop", false);
+		theMaster.itsGuide1 = NewRenderer("Guide1", false);
+		theMaster.itsGuide2 = NewRenderer("Guide2", false);
+		theGuiDisplay.itsBackdrop = NewRenderer("Backdrop", false);
 		theMaster.itsHitSoundClip = new AudioClip { name = "hit" };
 		theMaster.itsOutSoundClip = new AudioClip { name = "out" };
 		theMaster.itsEndSoundClip = new AudioClip { name = "end" };
@@ -42,7 +42,7 @@ public class GameScene {
 		return new GameScene { itsMaster = theMaster, itsGuiDisplay = theGuiDisplay };
 	}
 
-	private static Renderer  NewShown (string theName, bool theShown){
+	private static Renderer  NewRenderer (string theName, bool theShown){
 		var theRenderer = new GameObject(theName).AddComponent<Renderer>();
 		theRenderer.enabled = theShown;
 		return theRenderer;
@@ -50,7 +50,7 @@ public class GameScene {
 
 	private static GameDigitController[]  Digits (float theX){
 		return Enumerable.Range(0, 10).Select(theDigit => {
-			var theRenderer = NewShown(theDigit.ToString(), false);
+			var theRenderer = NewRenderer(theDigit.ToString(), false);
 			theRenderer.transform.localPosition = new Vector3(theX, 0, 0);
 			return theRenderer.gameObject.AddComponent<GameDigitController>();
 		}).ToArray();
@@ -59,7 +59,7 @@ public class GameScene {
 	private static GameCounterController  Counter (string theName){
 		var theCounter = new GameObject(theName).AddComponent<GameCounterController>();
 		theCounter.itsDigitCells = Enumerable.Range(0, 4).Select(theIndex => {
-			var theCell = NewShown(theName + theIndex, true).gameObject;
+			var theCell = NewRenderer(theName + theIndex, true).gameObject;
 			return theCell.AddComponent<UvOffset>();
 		}).ToArray();
 		return theCounter;

@@ -31,10 +31,10 @@ public class GameTests : StandInTest {
 	public void  LaunchShowsTheSavedRecordAndIgnoresAKeyInTheFirstFrame (){
 		PlayerPrefs.SetInt("UserPrefs_HighScore", 321);
 		Run(1, "Start");
-		Assert.Equal(9999, Time);
-		Assert.Equal(321, Record);
-		Assert.True(itsScene.itsMaster.itsGuide1.enabled);
-		Assert.False(itsScene.itsMaster.itsGuide2.enabled);
+		var theLines = itsScene.View().Split('\n');
+		Assert.Equal("タイム 9999    記録 0321", theLines[0]);
+		Assert.Equal("[space]→スタート　[h]→ヘルプ　[esc]→終了", theLines[7]);
+		Assert.Equal("", theLines[8]);
 	}
 
 	[Fact]
