@@ -13,8 +13,8 @@ public class GameTests : StandInTest {
 		itsScene = NewScene();
 	}
 
-	private int  Time => GameScene.ReadCounter(itsScene.itsMaster.itsGameCounter);
-	private int  Record => GameScene.ReadCounter(itsScene.itsMaster.itsGameHighScore);
+	private int  TimeShown => GameScene.ReadCounter(itsScene.itsMaster.itsGameCounter);
+	private int  RecordShown => GameScene.ReadCounter(itsScene.itsMaster.itsGameHighScore);
 	private string  LastSound => itsScene.itsMaster.audio.oneShots.Last().name;
 
 	private void  PlayGame (float theThinkSeconds){
@@ -43,14 +43,14 @@ public class GameTests : StandInTest {
 		PlayGame(0.2f);
 		Assert.Equal("end", LastSound);
 		Assert.Equal(10, itsScene.ReadProgress());
-		Assert.InRange(Time, 10, 60);
-		Assert.Equal(Time, Record);
-		Assert.Equal(Record, PlayerPrefs.GetInt("UserPrefs_HighScore", 9999));
+		Assert.InRange(TimeShown, 10, 60);
+		Assert.Equal(TimeShown, RecordShown);
+		Assert.Equal(RecordShown, PlayerPrefs.GetInt("UserPrefs_HighScore", 9999));
 		Assert.True(itsScene.itsMaster.itsGuide1.enabled);
-		var theRecord = Record;
+		var theRecord = RecordShown;
 		PlayGame(0.5f);
-		Assert.True(theRecord < Time);
-		Assert.Equal(theRecord, Record);
+		Assert.True(theRecord < TimeShown);
+		Assert.Equal(theRecord, RecordShown);
 		Assert.Equal(theRecord, PlayerPrefs.GetInt("UserPrefs_HighScore", 9999));
 	}
 
@@ -60,12 +60,12 @@ public class GameTests : StandInTest {
 		Run(0.1f, "Start");
 		Run(1.1f);
 		var thePanel = itsScene.ReadPanels()[3];
-		var theTime = Time;
+		var theTime = TimeShown;
 		Run(0.1f, "Digit" + thePanel[1]);
 		Assert.Equal("out", LastSound);
 		Assert.Equal(new[] { "", "", "", thePanel, "", "", "", "", "" }, itsScene.ReadPanels());
 		Run(1);
-		Assert.InRange(Time, theTime + 10, theTime + 12);
+		Assert.InRange(TimeShown, theTime + 10, theTime + 12);
 		Assert.All(itsScene.ReadPanels(), thePair => Assert.Equal(2, thePair.Length));
 		Assert.InRange(itsScene.ReadProgress(), 0, 1);
 	}
@@ -78,7 +78,7 @@ public class GameTests : StandInTest {
 		Run(0.2f, "Stop");
 		Assert.Equal("abort", LastSound);
 		Assert.All(itsScene.ReadPanels(), Assert.Empty);
-		Assert.Equal(9999, Time);
+		Assert.Equal(9999, TimeShown);
 		Assert.True(itsScene.itsMaster.itsGuide1.enabled);
 		Assert.False(itsScene.itsMaster.itsGuide2.enabled);
 	}
