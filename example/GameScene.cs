@@ -88,10 +88,11 @@ public class GameScene {
 		if (itsGuiDisplay.itsBackdrop.enabled) {
 			return string.Join("\n", GUI.drawn.Select(theDrawn => theDrawn as string ?? "[sample]"));
 		}
+		var theProgress = ReadProgress();
 		var thePanels = ReadPanels().Select(thePair => "[" + thePair.PadRight(2) + "]").ToArray();
 		var theLines = new[] {
 			"タイム " + ReadCounter(itsMaster.itsGameCounter).ToString("D4") + "    記録 " + ReadCounter(itsMaster.itsGameHighScore).ToString("D4"),
-			"進行 " + new string('■', ReadProgress()) + new string('□', 10 - ReadProgress()),
+			"進行 " + new string('■', theProgress) + new string('□', 10 - theProgress),
 			"", string.Join(" ", thePanels[0..3]), string.Join(" ", thePanels[3..6]), string.Join(" ", thePanels[6..9]), "",
 			itsMaster.itsGuide1.enabled ? "[space]→スタート　[h]→ヘルプ　[esc]→終了" : "",
 			itsMaster.itsGuide2.enabled ? "パネルにない下の数字を [0]‥[9] で入力　[esc]→中止" : ""
