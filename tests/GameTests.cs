@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -85,14 +84,14 @@ public class GameTests : StandInTest {
 
 	[Fact]
 	public void  HelpTurnsPagesAndStopClosesItWithoutQuitting (){
-		var thePages = Enumerable.Range(1, 4).Select(thePage => File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Help", "Help" + thePage + ".txt"))).ToArray();
+		var thePages = itsScene.itsGuiDisplay.itsHelpTexts;
 		Run(0.1f);
 		Run(0.1f, "Help");
-		Assert.Equal(thePages[0], GUI.drawn[0]);
+		Assert.Equal(thePages[0].text, GUI.drawn[0]);
 		Assert.IsType<Texture2D>(GUI.drawn[1]);
 		Assert.Contains("1/4", GUI.drawn);
 		Run(0.1f, "Digit3");
-		Assert.Equal(thePages[2], GUI.drawn[0]);
+		Assert.Equal(thePages[2].text, GUI.drawn[0]);
 		Assert.DoesNotContain(GUI.drawn, theDrawn => theDrawn is Texture2D);
 		Run(0.1f, "Stop");
 		Assert.False(itsScene.itsGuiDisplay.itsBackdrop.enabled);

@@ -37,7 +37,8 @@ public abstract class StandInTest : IDisposable {
 	/// The low digit that no panel shows.
 	/// </summary>
 	protected static string  Missing (GameScene theScene){
-		return "0123456789".First(theDigit => !theScene.ReadPanels().Any(thePair => thePair.EndsWith(theDigit))).ToString();
+		var thePanels = theScene.ReadPanels();
+		return "0123456789".First(theDigit => !thePanels.Any(thePair => thePair.EndsWith(theDigit))).ToString();
 	}
 
 	public void  Dispose (){

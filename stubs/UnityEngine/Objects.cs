@@ -57,15 +57,15 @@ namespace UnityEngine {
 	}
 
 	public class Transform : Component {
-		private Transform itsParent;
+		private Transform currentParent;
 		private readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 
 		public Transform parent {
-			get => itsParent;
+			get => currentParent;
 			set {
-				itsParent?.children.Remove(this);
-				itsParent = value;
+				currentParent?.children.Remove(this);
+				currentParent = value;
 				value?.children.Add(this);
 			}
 		}
