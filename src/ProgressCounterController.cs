@@ -31,8 +31,8 @@ public class ProgressCounterController : MonoBehaviour {
 		SetDisplay(false);
 		if (0 < itsValue) {
 			itsBlinkFlag = true;
-			// Each call with a positive value starts another BlinkSequence. The earlier one ends
-			// only after the flag is cleared and its current wait finishes.
+			// Stops the earlier BlinkSequence first, so only one blinks at a time.
+			StopAllCoroutines();
 			StartCoroutine(BlinkSequence());
 		}
 		else {

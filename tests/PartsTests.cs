@@ -63,9 +63,13 @@ public class PartsTests : StandInTest {
 		Assert.Equal(2, theScene.ReadProgress());
 		Run(0.125f);
 		Assert.Equal(3, theScene.ReadProgress());
+		Run(0.07f);
+		theScene.itsMaster.itsProgressCounter.SetValue(4);
+		Run(0.1f);
+		Assert.Equal(4, theScene.ReadProgress());
 		theScene.itsMaster.itsProgressCounter.StopBlink();
 		Run(0.5f);
-		Assert.Equal(3, theScene.ReadProgress());
+		Assert.Equal(4, theScene.ReadProgress());
 		theScene.itsMaster.itsGameCounter.SetValue(4071);
 		Assert.Equal(4071, GameScene.ReadCounter(theScene.itsMaster.itsGameCounter));
 	}
