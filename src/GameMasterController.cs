@@ -95,8 +95,8 @@ public class GameMasterController : MonoBehaviour {
 	/// so wrong presses and their one-second penalties add to the total.
 	/// </summary>
 	public virtual IEnumerator  GameSequence (){
-		var theGameCounter = 0;
-		var theLapseTime = 0f;
+		int theGameCounter;
+		float theLapseTime;
 		int theDigitKey;
 		int theKeyIndex;
 		bool theHitFlag;
