@@ -58,10 +58,7 @@ public class GameScene {
 
 	private static GameCounterController  Counter (string theName){
 		var theCounter = new GameObject(theName).AddComponent<GameCounterController>();
-		theCounter.itsDigitCells = Enumerable.Range(0, 4).Select(theIndex => {
-			var theCell = NewRenderer(theName + theIndex, true).gameObject;
-			return theCell.AddComponent<UvOffset>();
-		}).ToArray();
+		theCounter.itsDigitCells = Enumerable.Range(0, 4).Select(theIndex => NewRenderer(theName + theIndex, true).gameObject.AddComponent<UvOffset>()).ToArray();
 		return theCounter;
 	}
 
